@@ -7,18 +7,15 @@ public class Sample : MonoBehaviour {
     /// </summary>
     public virtual void OnGUI() {
         int i = 0;
-        float x = 0;
         // i++ after each button stacks them 100 px apart: rows at y=0, 100, 200, each spanning the
         // full screen width.
-        if (GUI.Button(new Rect(x , i++ * 100, (float)Screen.width, 100), "Hide Ad 200"))
+        if (GUI.Button(new Rect(0, i++ * 100, Screen.width, 100), "Hide Ad 200"))
             AdMobManager.instance.hide();
 
-        x = 0;
-        if (GUI.Button(new Rect(x , i++ * 100, (float)Screen.width, 100), "Show Ad"))
+        if (GUI.Button(new Rect(0, i++ * 100, Screen.width, 100), "Show Ad"))
             AdMobManager.instance.show();
 
-        x = 0;
-        if (GUI.Button(new Rect(x , i++ * 100, (float)Screen.width, 100), "Refresh Ad"))
+        if (GUI.Button(new Rect(0, i++ * 100, Screen.width, 100), "Refresh Ad"))
             AdMobManager.instance.refresh();
     }
 
