@@ -67,10 +67,10 @@ public class LandManager : MonoBehaviour
 		if (currentBG.transform.position.x < 0 && !nextBG) {
 			Vector3 wkPosition = new Vector3 (currentBG.transform.position.x + BG_WIDTH_X , currentBG.transform.position.y, currentBG.transform.position.z);
 			
-			GameObject wkNewLand = Instantiate (bgPrefab, wkPosition, Quaternion.identity) as GameObject;
+			GameObject wkNewBG = Instantiate (bgPrefab, wkPosition, Quaternion.identity) as GameObject;
 			
-			wkNewLand.transform.parent = this.transform;
-			nextBG = wkNewLand;
+			wkNewBG.transform.parent = this.transform;
+			nextBG = wkNewBG;
 		}
 		
 		if (currentBG.transform.position.x < -22f) {
