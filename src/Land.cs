@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Vector3 = UnityEngine.Vector3;
 
 /// <summary>
 /// One land segment that builds a platform pattern as its children and scrolls left while playing.

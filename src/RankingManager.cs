@@ -1,6 +1,5 @@
 using UnityEngine;
 using GooglePlayGames;
-using Action = System.Action;
 
 /// <summary>
 /// Persistent singleton wrapping Google Play Games sign-in, score reporting and the leaderboard UI.
