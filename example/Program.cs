@@ -111,7 +111,7 @@ public class Program
 		try {
 			switch (wkWords [0]) {
 			case "wait":
-				for (int i = (int)Math.Round (float.Parse (wkWords [1]) * 60); i > 0; i--) {
+				for (int i = (int)Math.Round (float.Parse (wkWords [1]) / Time.deltaTime); i > 0; i--) {
 					Application.Frame ();
 				}
 				break;

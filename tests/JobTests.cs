@@ -140,7 +140,7 @@ public class JobTests
 		GameObject wkFirstBG = wkLands.currentBG;
 		Assert.NotNull (wkFirst.transform.FindChild ("Pattern999(Clone)"));
 		run ("wait 2");
-		Assert.Equal (22.72f, wkLands.nextLand.transform.position.x - wkFirst.transform.position.x, 3);
+		Assert.Equal (wkLands.BG_WIDTH_X, wkLands.nextLand.transform.position.x - wkFirst.transform.position.x, 3);
 		Assert.InRange (wkLands.nextBG.transform.position.x - wkLands.currentBG.transform.position.x, 22.7f, 22.95f);
 		Assert.True (wkLands.nextLand.transform.FindChild ("Pattern2(Clone)") || wkLands.nextLand.transform.FindChild ("Pattern3(Clone)"));
 		run ("wait 2");
@@ -148,7 +148,7 @@ public class JobTests
 		Assert.True (wkLands.currentLand && wkLands.currentBG);
 		foreach (int wkDistance in new int[] { 49, 50, 120 }) {
 			GameSceneManager.instance.runDistance = wkDistance;
-			Assert.Equal (0.2f * (1 + wkDistance / 50 * 0.1f), wkLands.calcSpeed (), 5);
+			Assert.Equal (wkLands.baseSpeed * (1 + wkDistance / 50 * 0.1f), wkLands.calcSpeed (), 5);
 		}
 	}
 
