@@ -1,4 +1,4 @@
-// One test a job of ../shared/jobs.md, then the rules those jobs rest on. Each test starts the
+// One test for each thing the game does, then the rules those rest on. Each test starts the
 // program as its start command does and drives it with the typed commands.
 using System;
 using System.Collections.Generic;
