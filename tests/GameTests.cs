@@ -9,12 +9,12 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class JobTests
+public class GameTests
 {
 	static Dictionary<FieldInfo, object> mInitial;
 	StringWriter mOut = new StringWriter ();
 
-	public JobTests ()
+	public GameTests ()
 	{
 		// The stand-ins and the scripts keep static state: each test starts from the first values,
 		// with their mutable objects made anew.
